@@ -6,13 +6,8 @@ using System.Windows.Forms;
 
 using BelneVel.PlugIn;
 using BelneVel.KRCModel;
-using BelneVel.KRCModel.Control;
 using BelneVel.KRCModel.Messages;
-using BelneVel.KRCModel.Motion;
-using BelneVel.KRCModel.Kernel;
-using BelneVel.KRCModel.Config;
 using BelneVel.KRCModel.Commands;
-using BelneVel.KRCModel.Program;
 
 using BelneVel.WNS_SchedulerRemoting;
 

@@ -527,6 +527,9 @@ namespace BelneVel.SchedulerConfiguration {
         MsgErrorUnkByConfig,
     }
 
+    public enum LogMessages {
+    }
+
     public enum MP {
         Refresh = 10,
         NextCtrl = 11
