@@ -86,10 +86,17 @@ namespace BelneVel.WNS_SchedulerRemoting
 			return channel;
 		}
 
+		/// <summary>
+		/// Reads the actions of a file; blank lines and lines that start with '#' are skipped.
+		/// </summary>
+		public static IEnumerable<SchedulerActionConfigurationData> Load(string file)
+		{
+			return File.ReadAllLines(file).Where(line => line.Trim().Length > 0 && !line.StartsWith("#")).Select(Parse);
+		}
+
 		static void Main(string[] args)
 		{
-			SchedulerService service = new SchedulerService(File.ReadAllLines(args[0])
-				.Where(line => line.Trim().Length > 0 && !line.StartsWith("#")).Select(Parse));
+			SchedulerService service = new SchedulerService(Load(args[0]));
 			service.Serve("SchedulerRemotingConfiguration.config", "tcp");
 			Console.WriteLine("Serving " + service.actions.Count + " actions");
 			Thread.Sleep(Timeout.Infinite);
