@@ -161,9 +161,7 @@ namespace BelneVel.SchedulerConfiguration
 			catch (Exception ex)
 			{
 				infoMessage = Messages.MsgErrorUnkByConfig;
-				// An exception still returns true, so the caller cannot tell it from success by
-				// the return value alone; only the message shows the error.
-				retVal = true;
+				retVal = false;
 			}
 
 			MessageHelper.SendInfo(infoMessage, 

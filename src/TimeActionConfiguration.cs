@@ -53,7 +53,7 @@ namespace BelneVel.SchedulerConfiguration {
             // is loaded into it.
             comboBoxMH.SelectedIndex = comboBoxMH.Items.Count - 1;
             // Otherwise the designer default Day stays selected.
-            if (checkBoxCyclic.Checked && checkBoxEnable.Checked) {
+            if (checkBoxCyclic.Checked) {
                 // 24 hours equals the one day written by Accept.
                 if (actionConfigurationData.RepeatInterval == TimeSpan.FromHours(24))
                     radioButtonDay.Checked = true;

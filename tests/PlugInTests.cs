@@ -187,6 +187,15 @@ namespace BelneVel.SchedulerConfiguration.Tests
 			Tree.SelectedNode = Node("ToolWear");
 			Assert.Equal(2, Get<NumericUpDown>("numericUpDownCustomTime").Value);
 			Assert.Equal(2, Get<ComboBox>("comboBoxMH").SelectedIndex);
+
+			// Disabled, every week
+			SchedulerActionConfigurationData backup = Stored("Backup");
+			backup.IsActionEnabled = false;
+			backup.RepeatInterval = TimeSpan.FromDays(7);
+			scheduler.ChangeAction(backup);
+			Press("Refresh");
+			Tree.SelectedNode = Node("Backup");
+			Assert.True(Get<RadioButton>("radioButtonWeek").Checked);
 		}
 
 		[Fact]
