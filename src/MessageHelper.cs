@@ -23,7 +23,7 @@ namespace BelneVel.SchedulerConfiguration
 		internal static readonly string thisSource = "SCFG";
 
 		// Modulname
-		internal static readonly string thisModule = "SchedulerConfiguration";
+		internal static readonly string thisModule = Constants.ModuleName;
 
 		/// <summary>
 		/// The enum member doubles as the message number and, through its name, as the message key,

@@ -197,8 +197,8 @@ namespace BelneVel.SchedulerConfiguration
 				// Remove all nodes from tree
                 treeViewActions.Nodes.Clear();
 
-				this.nodeTimeActions = new TreeNode(GetTranslatedString("ScheduledActions"));
-				this.nodeConditionalActions = new TreeNode(GetTranslatedString("ConditionalActions"));
+				this.nodeTimeActions = new TreeNode(GetTranslatedString(Constants.NodeTimeActionsName));
+				this.nodeConditionalActions = new TreeNode(GetTranslatedString(Constants.NodeConditionalActionsName));
 
 				this.actions = schedulerServiceInterface.GetActions();
 				foreach(SchedulerActionConfigurationData action in actions)
