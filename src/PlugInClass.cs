@@ -553,7 +553,7 @@ namespace BelneVel.SchedulerConfiguration
 		private void treeViewActions_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// Arrow right...
-			if (e.KeyValue != 39) return;
+			if (e.KeyCode != Keys.Right) return;
 			TreeNode selectedNode = this.treeViewActions.SelectedNode;
 			// If the selection is in treeview...
 			if (selectedNode == null) return;
@@ -567,7 +567,7 @@ namespace BelneVel.SchedulerConfiguration
 		private void descriptionList_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// Arrow left...
-			if (e.KeyValue != 37) return;
+			if (e.KeyCode != Keys.Left) return;
 			e.Handled = base.SelectNextControl(this.descriptionList, false, true, true, true);
 		}
 
