@@ -61,7 +61,7 @@ namespace BelneVel.SchedulerConfiguration
 				// is then never found in FillTreeWithActions and the tree stays empty.
 				RemotingConfiguration.Configure("SchedulerRemotingConfiguration.config");
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
 			}
 
@@ -158,7 +158,7 @@ namespace BelneVel.SchedulerConfiguration
 					infoMessage = Messages.MsgErrorInConfigData;
 				}
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
 				infoMessage = Messages.MsgErrorUnkByConfig;
 				retVal = false;
@@ -219,7 +219,7 @@ namespace BelneVel.SchedulerConfiguration
 					}
 				}
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
 			}
 
@@ -353,9 +353,7 @@ namespace BelneVel.SchedulerConfiguration
 		{
 			try
 			{
-				Assembly testAssembly = null;
-
-				testAssembly = Assembly.LoadFrom(assemblyName);
+				Assembly testAssembly = Assembly.LoadFrom(assemblyName);
 
 				if (testAssembly == null)
 				{
@@ -379,11 +377,9 @@ namespace BelneVel.SchedulerConfiguration
 				ConstructorInfo constructorInfo = actionType.GetConstructor(Type.EmptyTypes);
 				// Types without a public parameterless constructor make constructorInfo null; the
 				// resulting exception is caught and the fallback page is used.
-				Object actionTypeObject = constructorInfo.Invoke(null);
-
-				return ((ISchedulerActionInterface)actionTypeObject).GetConfigurationInterface();
+				return ((ISchedulerActionInterface)constructorInfo.Invoke(null)).GetConfigurationInterface();
 			}
-			catch (Exception error)
+			catch (Exception)
 			{
 				return null;
 			}
@@ -394,14 +390,13 @@ namespace BelneVel.SchedulerConfiguration
 		private void treeViewActions_AfterSelect(object sender, TreeViewEventArgs e)
 		{
 			TreeNode currentTreeNode = treeViewActions.SelectedNode;
-			Control lastControl = null;
 
 			// If an control is existing, unselect and disable it
 			if (this.configContainer.Controls.Count > 0)
 			{
 				// Only the first child is disabled, and it is the description list when that is
 				// the first control.
-				lastControl = this.configContainer.Controls[0];
+				Control lastControl = this.configContainer.Controls[0];
 				lastControl.Enabled = false;
 				lastControl.TabStop = false; // No tab in unvisible controls
 			}
@@ -430,7 +425,7 @@ namespace BelneVel.SchedulerConfiguration
 				// List the actions in the list
 				foreach (TreeNode actionNode in currentTreeNode.Nodes)
 				{
-					ListViewItem tempViewItem = null;
+					ListViewItem tempViewItem;
 					SchedulerActionConfigurationData currentActionConfiguration = actionNode.Tag as SchedulerActionConfigurationData;
 
 					if (currentActionConfiguration == null)
@@ -513,9 +508,7 @@ namespace BelneVel.SchedulerConfiguration
 				return;
 			}
 
-			TreeNode newSelectedNode = (TreeNode)selectedItem.Tag;
-
-			treeViewActions.SelectedNode = newSelectedNode;
+			treeViewActions.SelectedNode = (TreeNode)selectedItem.Tag;
 		}
 
 		// Apply changes
